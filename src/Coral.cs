@@ -208,6 +208,11 @@ public class Coral : MonoBehaviour
         if (healthyPoofAutoPlay != null)
             healthyPoofAutoPlay.SkipNextEnable();
 
+        // Hidden first so that ClearIssue enables it again here, and this reset, not the next cure,
+        // uses up the skip.
+        if (issueController != null)
+            issueController.HideHealthy();
+
         if (issueController != null)
             issueController.ClearIssue();
 

@@ -18,6 +18,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> destroying = new List<GameObject>();
         internal static int frame;
 
+        /// <summary>Host-side: the objects at the top of the scene.</summary>
+        public static IEnumerable<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToList();
+
         /// <summary>Plays one frame of deltaTime seconds of game time.</summary>
         public static void Frame(float deltaTime)
         {
@@ -61,7 +64,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToArray()) DestroyNow(go);
+            foreach (GameObject go in Roots) DestroyNow(go);
             destroying.Clear();
             Physics2D.StepTriggers();
         }
