@@ -95,7 +95,7 @@ public static class Scenes
         menuController.forwardButton = Button(tutorial, "Forward", 1160, 200, menuController.NextPage);
         menuController.closeButton = Button(tutorial, "Close", 1160, 200, menuController.CloseTutorial);
         Button(tutorial, "Back", 760, 200, menuController.PreviousPage);
-        menuController.creditsPanel = Picture(menu.transform, "CreditsPanel", 960, 540);
+        menuController.creditsPanel = UI(menu.transform, "CreditsPanel", 0, 0);
         Button(menuController.creditsPanel.transform, "Close", 960, 200, menuController.CloseCredits);
 
         round.countdownPanel = UI(canvas, "Countdown", 0, 0);

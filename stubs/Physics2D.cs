@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: box and circle colliders, point and circle queries, and trigger
+// Stand-in for Unity's 2D physics: box colliders, point and circle queries, and trigger
 // messages between colliders that begin or stop overlapping.
 using System.Collections.Generic;
 using System.Linq;
@@ -12,19 +12,20 @@ namespace UnityEngine
 
         internal Vector2 Center => transform.TransformPoint(offset);
 
+        /// <summary>Half the axis-aligned size, scaled with the transform.</summary>
+        internal abstract Vector2 HalfSize { get; }
+
         /// <summary>The point of this shape nearest to p, p itself when inside.</summary>
-        internal abstract Vector2 Closest(Vector2 p);
+        internal Vector2 Closest(Vector2 p)
+        {
+            Vector2 c = Center, h = HalfSize;
+            return new Vector2(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y));
+        }
 
         internal bool Overlaps(Collider2D other)
         {
-            if (this is BoxCollider2D a && other is BoxCollider2D b)
-            {
-                Vector2 da = a.HalfSize, db = b.HalfSize, ca = a.Center, cb = b.Center;
-                return System.Math.Abs(ca.x - cb.x) <= da.x + db.x && System.Math.Abs(ca.y - cb.y) <= da.y + db.y;
-            }
-            CircleCollider2D circle = this as CircleCollider2D ?? (CircleCollider2D)other;
-            Collider2D rest = circle == this ? other : this;
-            return Vector2.Distance(rest.Closest(circle.Center), circle.Center) <= circle.WorldRadius;
+            Vector2 da = HalfSize, db = other.HalfSize, ca = Center, cb = other.Center;
+            return System.Math.Abs(ca.x - cb.x) <= da.x + db.x && System.Math.Abs(ca.y - cb.y) <= da.y + db.y;
         }
     }
 
@@ -32,40 +33,13 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        internal Vector2 HalfSize
+        internal override Vector2 HalfSize
         {
             get
             {
                 Vector3 s = transform.lossyScale;
                 return new Vector2(System.Math.Abs(size.x * s.x) / 2f, System.Math.Abs(size.y * s.y) / 2f);
             }
-        }
-
-        internal override Vector2 Closest(Vector2 p)
-        {
-            Vector2 c = Center, h = HalfSize;
-            return new Vector2(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y));
-        }
-    }
-
-    public sealed class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal float WorldRadius
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return radius * System.Math.Max(System.Math.Abs(s.x), System.Math.Abs(s.y));
-            }
-        }
-
-        internal override Vector2 Closest(Vector2 p)
-        {
-            Vector2 c = Center;
-            float d = Vector2.Distance(p, c);
-            return d <= WorldRadius ? p : c + (p - c) * (WorldRadius / d);
         }
     }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal const float ScreenWidth = 1920f, ScreenHeight = 1080f;
 
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));

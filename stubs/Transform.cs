@@ -13,11 +13,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
