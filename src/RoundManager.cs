@@ -239,6 +239,7 @@ public class RoundManager : MonoBehaviour
 
         // Force stop minigames just in case they were open when time ran out
         if (fishMinigame != null) fishMinigame.StopMinigame();
+        if (iceQTE != null) iceQTE.StopQTE();
 
         // Ensure any lingering sound from the sponge tool is stopped when the round timer ends
         if (spongeTool != null)

@@ -119,4 +119,20 @@ public class RuleTests
         Do("click Canvas/Tools/Seaweed", "click " + piece);
         Assert.True(coral.HasIssue());
     }
+
+    [Fact]
+    public void TimeRunningOutDuringAQteStopsItAndUnlightsTheIceButton()
+    {
+        Boot();
+        Get<RoundManager>("Game").roundLength = 3f;
+        Coral coral = Round(1, Issue.Hot);
+        Do("click Coral1", "click Canvas/Tools/Ice", "click Coral1/Hot", "wait 3");
+        Assert.False(Active("Canvas/QTE"));
+        Assert.Equal("Ice", Sprite("Canvas/Tools/Ice"));
+        float angle = Obj("Canvas/QTE/Hand").transform.localEulerAngles.z;
+        Do("wait 0.5");
+        Assert.Equal(angle, Obj("Canvas/QTE/Hand").transform.localEulerAngles.z);
+        for (int i = 0; i < 3; i++) Do("key Space", "wait 0.3");
+        Assert.True(coral.HasIssue());
+    }
 }
