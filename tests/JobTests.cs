@@ -250,7 +250,8 @@ public class JobTests
         Do("wait 6.3");
         Assert.True(Active("Canvas/RoundEnd"));
         Assert.InRange(int.Parse(Text("Canvas/RoundEnd/Score")), 1, 199);
-        Assert.NotEqual(Vector3.one, Obj("Canvas/RoundEnd/Rank/RankF(Clone)").transform.localScale);
+        float rankScale = Obj("Canvas/RoundEnd/Rank/RankF(Clone)").transform.localScale.x;
+        Assert.True(rankScale > 0.85f && rankScale < 1.55f && rankScale != 1f);
         Assert.Contains("sound: one-shot event:/SFX/GradeF", Output.ToString());
         Do("wait 1.5");
         Assert.Equal("200", Text("Canvas/RoundEnd/Score"));
