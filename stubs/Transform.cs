@@ -66,12 +66,6 @@ namespace UnityEngine
             set => angle = value.zAngle;
         }
 
-        public Quaternion rotation
-        {
-            get => Quaternion.Euler(0f, 0f, WorldAngle);
-            set => eulerAngles = new Vector3(0f, 0f, value.zAngle);
-        }
-
         public Vector3 localEulerAngles
         {
             get => new Vector3(0f, 0f, Mathf.Repeat(angle, 360f));
