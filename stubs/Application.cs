@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "DefaultCompany", AppDomain.CurrentDomain.FriendlyName);
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "unity3d", "DefaultCompany", AppDomain.CurrentDomain.FriendlyName);
 
         /// <summary>Host-side: set once Quit is called, so the host's run ends.</summary>
         public static bool hasQuit { get; internal set; }

@@ -35,7 +35,6 @@ namespace UnityEngine
 
     public enum FilterMode
     {
-        Point,
         Bilinear
     }
 
@@ -106,9 +105,7 @@ namespace UnityEngine
 
     public enum RenderMode
     {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
+        ScreenSpaceOverlay
     }
 
     public sealed class Canvas : Behaviour
