@@ -54,9 +54,9 @@ namespace UnityEngine
 
         static List<Collider2D> Colliders() => Host.Live<Collider2D>().Where(c => c.enabled).ToList();
 
-        /// <summary>With the zero direction that src/ uses: the colliders containing the point, nearest the camera first.</summary>
+        /// <summary>With the zero direction that src/ uses: the colliders containing the point, nearest the camera first. There are no layers, so any mask takes every collider.</summary>
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = -1) =>
-            Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Vector2.Distance(c.Closest(origin), origin) <= 0f)
+            Colliders().Where(c => Vector2.Distance(c.Closest(origin), origin) <= 0f)
                 .OrderBy(c => c.transform.position.z).Select(c => new RaycastHit2D { collider = c }).ToArray();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = -1) =>

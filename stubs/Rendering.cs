@@ -7,12 +7,11 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         internal const float ScreenWidth = 1920f, ScreenHeight = 1080f;
-
-        public float orthographicSize = 5f;
+        const float OrthographicSize = 5f;
 
         public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
-        float UnitsPerPixel => 2f * orthographicSize / ScreenHeight;
+        float UnitsPerPixel => 2f * OrthographicSize / ScreenHeight;
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
