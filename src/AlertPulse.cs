@@ -24,7 +24,7 @@ public class AlertPulse : MonoBehaviour
 
     private Vector3 baseScale;
     private float lastPulseTime;
-    private float pulseCooldown = 0.2f;
+    private float pulseCooldown = 0.5f;
 
     void Awake()
     {
@@ -32,11 +32,12 @@ public class AlertPulse : MonoBehaviour
     }
 
     /// <summary>
-    /// The scale at enable time becomes the rest size the pulse scales around.
+    /// Each enable starts again from the rest size taken in Awake, so hiding the icon mid-pulse
+    /// does not change it.
     /// </summary>
     void OnEnable()
     {
-        baseScale = transform.localScale;
+        transform.localScale = baseScale;
     }
 
     void Update()
@@ -71,8 +72,8 @@ public class AlertPulse : MonoBehaviour
         float scale = 1f + wave * amount;
         transform.localScale = baseScale * scale;
 
-        // The sound fires near each wave peak. The 0.2 s cooldown keeps the several frames spent
-        // above 0.95 from each playing it.
+        // The sound fires once near each wave peak. The 0.5 s cooldown outlasts the frames spent
+        // above 0.95 (about 0.42 s at the high speed) and is shorter than the low speed's period.
         if (wave > 0.95f && Time.time - lastPulseTime > pulseCooldown)
         {
             PlayPulseSFX();

@@ -105,7 +105,9 @@ public class JobTests
         Assert.True(Active("Coral1/Hot"));
         Do("wait 2");
         Assert.InRange(coral.GetHealth(), 89f, 91f);
+        Do("click Coral1", "wait 0.4", "click Canvas/Tools/Back", "click Coral1", "wait 0.4", "click Canvas/Tools/Back");
         float calm = MaxAlertScale();
+        Assert.InRange(calm, 1.04f, 1.05f);
         Do("wait 14");
         Assert.True(MaxAlertScale() > calm + 0.1f);
         Assert.Contains("sound: one-shot event:/SFX/Alert", Output.ToString());
