@@ -10,6 +10,7 @@ public class ErasableSprite : MonoBehaviour
     private SpriteRenderer spriteRenderer;
 
     private Texture2D runtimeTexture;
+    private Sprite runtimeSprite;
     public GameObject cleanedSprite;
     public GameObject healthySprite; 
 
@@ -76,7 +77,7 @@ public class ErasableSprite : MonoBehaviour
 
         Rect spriteRect = new Rect(0, 0, texWidth, texHeight);
 
-        spriteRenderer.sprite = Sprite.Create(
+        spriteRenderer.sprite = runtimeSprite = Sprite.Create(
             runtimeTexture,
             spriteRect,
             pivot,
@@ -104,10 +105,10 @@ public class ErasableSprite : MonoBehaviour
 
         float pixelsPerUnit = spriteRenderer.sprite.pixelsPerUnit;
 
-        // Assumes the pivot is at the texture centre; at 100 pixels per unit and width 200, local
-        // x 0.5 maps to pixel 150.
-        int centerX = Mathf.RoundToInt(localPoint.x * pixelsPerUnit + texWidth * 0.5f);
-        int centerY = Mathf.RoundToInt(localPoint.y * pixelsPerUnit + texHeight * 0.5f);
+        // Local (0, 0) is the pivot, kept in pixels; with it at the centre, 100 pixels per unit and
+        // width 200, local x 0.5 maps to pixel 150.
+        int centerX = Mathf.RoundToInt(localPoint.x * pixelsPerUnit + spriteRenderer.sprite.pivot.x);
+        int centerY = Mathf.RoundToInt(localPoint.y * pixelsPerUnit + spriteRenderer.sprite.pivot.y);
 
         bool changed = false;
 
@@ -178,6 +179,15 @@ public class ErasableSprite : MonoBehaviour
         Coral coral = GetComponentInParent<Coral>();
         if (coral != null)
             coral.OnFixed();
+    }
+
+    void OnDestroy()
+    {
+        if (runtimeSprite != null)
+            Destroy(runtimeSprite);
+
+        if (runtimeTexture != null)
+            Destroy(runtimeTexture);
     }
 
     /// <summary>
